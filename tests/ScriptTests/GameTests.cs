@@ -63,9 +63,9 @@ public class GameTests
     [Fact]
     public void TrianglesPointOneUnitTowardTheCursorAndTheStick()
     {
-        Play("60", "1 RStickX2=1 mouse=40,540");
-        Assert.Equal(-6, Find("Blue Triangle").position.x, 3);
-        Assert.Equal(1.5, Find("Blue Triangle").position.y, 3);
+        Play("60", "1 RStickX2=1 mouse=280,540");
+        Assert.Equal(-5.293, Find("Blue Triangle").position.x, 3);
+        Assert.Equal(1.207, Find("Blue Triangle").position.y, 3);
         Assert.Equal(-1, Find("Red Triangle").position.x, 3);
     }
 
@@ -167,7 +167,7 @@ public class GameTests
         Play("2");
         Object.Instantiate(Resources.Load("Player"), new Vector3(-4, 0.5f, 0), Quaternion.identity);
         Play("1 RStickX2=-1 Dash2=1", "3");
-        Assert.Contains("There is a player script on something that's not a player", log.ToString());
+        Assert.Equal(3, log.ToString().Split("There is a player script on something that's not a player").Length);
         Assert.Contains("Not real", log.ToString());
     }
 }
