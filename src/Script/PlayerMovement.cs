@@ -60,14 +60,14 @@ public class PlayerMovement : MonoBehaviour
         //Pointer method             
         if (name == "Blue")
         {
-            pointer.transform.position = transform.position + new Vector3(0, 0, 1 - 2);
+            pointer.transform.position = transform.position + new Vector3(0, 0, -1);
             pointer.transform.rotation = Quaternion.LookRotation(Vector3.forward, GameObject.Find("Cursor").transform.position - transform.position);
             pointer.transform.Translate(Vector2.up, Space.Self);
         }
         else
         {
-            pointer.transform.position = transform.position + new Vector3(0, 0, 1 - 2);
-            pointer.transform.rotation = Quaternion.LookRotation(Vector3.forward, new Vector3(Input.GetAxis(RStickX), -Input.GetAxis(RStickY), 1 - 2).normalized);
+            pointer.transform.position = transform.position + new Vector3(0, 0, -1);
+            pointer.transform.rotation = Quaternion.LookRotation(Vector3.forward, new Vector3(Input.GetAxis(RStickX), -Input.GetAxis(RStickY), -1).normalized);
             pointer.transform.Translate(Vector2.up, Space.Self);
         }
 
