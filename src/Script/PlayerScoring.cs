@@ -80,7 +80,7 @@ public class PlayerScoring : MonoBehaviour
                 concrete = gameObject.GetComponent<AudioSource>();
             }
             
-            sparks = Instantiate(sparksPrefab, col.contacts[0].point, Quaternion.LookRotation(new Vector3(0, 0, 1), rigid.velocity), transform) as GameObject;
+            sparks = Instantiate(sparksPrefab, col.contacts[0].point, Quaternion.LookRotation(Vector3.forward, rigid.velocity), transform) as GameObject;
             var sparkEmission = sparks.GetComponent<ParticleSystem>().emission;
             sparkEmission.rate = speed * 100;
             sparks.GetComponent<ParticleSystem>().startSpeed = speed * 10;
